@@ -1,0 +1,61 @@
+internal class PoliticErrantryRewardMenu
+{
+	private static RewardMenu.Callback bcb;
+	public static int mapId_ = 0;
+	private System.Collections.Hashtable rewardHash_;
+	private System.Collections.Hashtable toInboxHash_;
+	public static System.Collections.Hashtable response_;
+	/// <summary>
+	/// State is static, so every instance reads the last call; finish resets it.
+	/// </summary>
+	public static void setup(int mapId, System.Collections.Hashtable response)
+	{
+		PoliticErrantryRewardMenu.mapId_ = mapId;
+		PoliticErrantryRewardMenu.response_ = response;
+	}
+
+	public static void finish()
+	{
+		PoliticErrantryRewardMenu.mapId_ = 0;
+		PoliticErrantryRewardMenu.response_ = (System.Collections.Hashtable)null;
+	}
+
+	/// <summary>
+	/// Reads the static state from setup; if finish already ran, returns early and leaves both
+	/// hashes as they were.
+	/// </summary>
+	public void calcReward()
+	{
+		if (PoliticErrantryRewardMenu.response_ == null)
+		{
+			return;
+		}
+
+		this.rewardHash_ = PoliticErrantryRewardMenu.response_;
+		if (this.rewardHash_ == null)
+		{
+			this.rewardHash_ = new System.Collections.Hashtable();
+		}
+
+		// Null means no rewards go to the inbox.
+		this.toInboxHash_ = (System.Collections.Hashtable)null;
+	}
+
+	public UnityEngine.GameObject createRewardMenu(string msg0)
+	{
+		string message = Singleton<PoliticMessageTableAccessor>.Instance.getMessage(msg0);
+		RewardMenu.Callback callback = new RewardMenu.Callback(() => 
+		{
+			});
+		UnityEngine.GameObject gameObject = RewardMenu.create(message, this.rewardHash_, this.toInboxHash_, callback);
+		if (null == gameObject)
+		{
+			return null;
+		}
+		gameObject.transform.localPosition = new UnityEngine.Vector3(19900f, 19970f, 20200f);
+		return gameObject;
+	}
+	~PoliticErrantryRewardMenu()
+	{
+	}
+}
