@@ -48,6 +48,7 @@ namespace UnityEngine
 		}
 		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); }
 		public static void LoadLevel(string name) { Host.LoadedLevels.Add(name); }
+		public static void LoadLevel(int index) { Host.LoadedLevels.Add(index.ToString()); }
 		public static void Quit() { Host.QuitCount++; }
 	}
 
@@ -108,7 +109,15 @@ namespace UnityEngine
 
 	public class GUISkin : Object { }
 	public sealed class AudioClip : Object { }
-	public class AudioSource : Behaviour { }
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool isPlaying;
+		public void Play() { if (clip) { Host.Sounds.Add(clip.name); isPlaying = true; } }
+		public void PlayOneShot(AudioClip c) { if (c) Host.Sounds.Add(c.name); }
+		public void Stop() { isPlaying = false; }
+	}
 	public class Animation : Behaviour { }
 	public class Camera : Behaviour { public float orthographicSize = 5f; }
 
