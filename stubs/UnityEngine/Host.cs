@@ -33,7 +33,7 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			foreach (Behaviour b in behaviours())
-				if (!b.started_) { b.started_ = true; message(b, "Start"); }
+				if (!b.started_ && b.enabled) { b.started_ = true; message(b, "Start"); }
 			foreach (Behaviour b in behaviours())
 				if (b.started_ && b.enabled) message(b, "Update");
 			Coroutine.runAll();
