@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class HTMLTreasureMediator : HTMLTreasureMediatorBase
 {
-    protected bool bShowDebugBtn  = false;
+    protected bool bShowDebugBtn { get { return bDebug; } }
 
     private HTMLTreasure.Callback callback;
     protected string debugOutputStr = string.Empty;

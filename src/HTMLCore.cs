@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the web page mediators.
+/// </summary>
+public class HTMLCore : MonoBehaviour
+{
+}
