@@ -1,0 +1,4 @@
+/// <summary>
+/// Called once a job is done.
+/// </summary>
+public delegate void Callback();
