@@ -14,7 +14,7 @@ public class TableResources : MonoBehaviour
 	private bool bLoadStart_;
 
 	// Use this for initialization
-	void Start()
+	void Awake()
 	{
 		if (null != tableAssets_) {
 			return;
