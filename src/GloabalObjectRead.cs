@@ -15,4 +15,10 @@ public class GloabalObjectRead : MonoBehaviour
 	public GameObject WinCameraObject {
 		get { return winCameraObject_; }
 	}
+
+	public OptionMenu optionObj_;
+
+	public OptionMenu optionObj {
+		get { return optionObj_; }
+	}
 }

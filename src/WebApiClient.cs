@@ -84,4 +84,9 @@ public class WebApiClient : MonoBehaviour
 		www.Dispose();
 		callback(result);
 	}
+
+	public void checkMaintenance(Callback callback)
+	{
+		post("checkMaintenance", callback);
+	}
 }

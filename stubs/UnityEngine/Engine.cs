@@ -23,6 +23,7 @@ namespace UnityEngine
 		public static int width = 1280;
 		public static int height = 720;
 		public static int sleepTimeout;
+		public static bool fullScreen;
 	}
 
 	public static class SleepTimeout

@@ -52,7 +52,7 @@ namespace UnityEngine
 			ExternalCalls.Clear(); OpenedUrls.Clear(); LoadedLevels.Clear(); JavaCalls.Clear(); Sounds.Clear(); Logs.Clear();
 			QuitCount = 0;
 			Time.time = 0f;
-			Screen.width = 1280; Screen.height = 720;
+			Screen.width = 1280; Screen.height = 720; Screen.fullScreen = false;
 			PlayerPrefs.DeleteAll();
 		}
 
