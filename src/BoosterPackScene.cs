@@ -296,6 +296,10 @@ public class BoosterPackScene : MonoBehaviour
     
 	public void onPushToPolitic()
 	{
+		if (worker_.on_) {
+			return;
+		}
+
         // ボタンSEを再生
         ServiceLocator<SoundPlayer>.Instance.sePlay("se005");
 		

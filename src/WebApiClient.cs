@@ -84,4 +84,9 @@ public class WebApiClient : MonoBehaviour
 		www.Dispose();
 		callback(result);
 	}
+
+	public void buyBoosterPack(string packId, int amount, bool useItem, Callback callback)
+	{
+		post("buyBoosterPack", callback, "packId", packId, "amount", amount.ToString(), "useItem", useItem ? "1" : "0");
+	}
 }

@@ -213,7 +213,7 @@ namespace UnityEngine
 
 		private static void remap(Component c, Dictionary<Object, Object> map)
 		{
-			for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+			for (Type t = c.GetType(); t != null && t.Namespace != "UnityEngine"; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (f.GetValue(c) is Object v && map.TryGetValue(v, out Object n)) f.SetValue(c, n);
 		}
