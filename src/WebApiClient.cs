@@ -89,4 +89,9 @@ public class WebApiClient : MonoBehaviour
 	{
 		post("checkMaintenance", callback);
 	}
+
+	public void buyBoosterPack(string packId, int amount, bool useItem, Callback callback)
+	{
+		post("buyBoosterPack", callback, "packId", packId, "amount", amount.ToString(), "useItem", useItem ? "1" : "0");
+	}
 }
