@@ -5,16 +5,24 @@ using System.Collections;
 */
 public class MessageTableAccessor : TableAccessorCore
 {
-	private const string tableFilename_g = "message.json";
+	private readonly string fileName_;
+	private readonly string tableName_;
 
-	public MessageTableAccessor()
+	public MessageTableAccessor() : this("message.json", "message")
 	{
+	}
+
+	// A message table of another file and sheet, with the same rows.
+	protected MessageTableAccessor(string fileName, string tableName)
+	{
+		fileName_ = fileName;
+		tableName_ = tableName;
 		setup();
 	}
 
 	public void setup()
 	{
-		reset(tableFilename_g, "message");
+		reset(fileName_, tableName_);
 	}
 
 	// The text of id, or empty when the table has none.

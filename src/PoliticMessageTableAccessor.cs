@@ -1,24 +1,9 @@
-using System.Collections;
-
 /*
     政略メッセージテーブルアクセッサ
 */
-public class PoliticMessageTableAccessor : TableAccessorCore
+public class PoliticMessageTableAccessor : MessageTableAccessor
 {
-	private const string tableFilename_g = "politicMessage.json";
-
-	public PoliticMessageTableAccessor()
+	public PoliticMessageTableAccessor() : base("politicMessage.json", "politicMessage")
 	{
-		reset(tableFilename_g, "politicMessage");
-	}
-
-	// The text of id, or empty when the table has none.
-	public string getMessage(string id)
-	{
-		Hashtable data = get(id);
-		if (data == null) {
-			return string.Empty;
-		}
-		return (string)data["message"];
 	}
 }
