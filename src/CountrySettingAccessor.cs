@@ -19,6 +19,6 @@ public class CountrySettingAccessor : TableAccessorCore
 		if (data == null) {
 			return string.Empty;
 		}
-		return (string)data["backDrop"];
+		return data["backDrop"] as string ?? string.Empty;
 	}
 }

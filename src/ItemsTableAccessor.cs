@@ -23,7 +23,7 @@ public class ItemsTableAccessor : TableAccessorCore
 		if (data == null) {
 			return string.Empty;
 		}
-		return (string)data[column];
+		return data[column] as string ?? string.Empty;
 	}
 
 	public string getName(string itemId)

@@ -20,6 +20,6 @@ public class Pbsm1SettingTableAccessor : TableAccessorCore
 		if (data == null) {
 			return string.Empty;
 		}
-		return (string)data[ethnicId];
+		return data[ethnicId] as string ?? string.Empty;
 	}
 }

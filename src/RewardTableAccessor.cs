@@ -35,7 +35,7 @@ public class RewardTableAccessor : TableAccessorCore
 			return null;
 		}
 		RewardData data = new RewardData();
-		data.itemId = (string)row["itemId"];
+		data.itemId = row["itemId"] as string ?? string.Empty;
 		data.countMin = System.Convert.ToInt32(row["countMin"]);
 		data.countMax = System.Convert.ToInt32(row["countMax"]);
 		data.ratioMin = System.Convert.ToInt32(row["ratioMin"]);
@@ -51,6 +51,6 @@ public class RewardTableAccessor : TableAccessorCore
 		if (row == null) {
 			return string.Empty;
 		}
-		return (string)row[country];
+		return row[country] as string ?? string.Empty;
 	}
 }

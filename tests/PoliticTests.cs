@@ -7,7 +7,6 @@ using Xunit;
 
 public class PoliticTests : Scene
 {
-	private static readonly string data_g = Path.Combine(AppContext.BaseDirectory, "data", "politic");
 	private PoliticMap map_;
 	private PoliticBgModel bg_;
 	private readonly PoliticUserInfo user_ = new PoliticUserInfo();
@@ -96,9 +95,19 @@ public class PoliticTests : Scene
 	}
 
 	[Fact]
+	public void AnEthnicIdWithoutANearModelLogsTheEmptyNameAndStillCallsBack()
+	{
+		mapScene();
+		user_.Entry.Ethnic = "2";
+		Assert.True(setup(1, "item13_0000001", "item14_2000001"));
+		runUntil(() => calls_ > 0);
+		Assert.Contains("Error: error: bg model name is empty!!", Host.Logs);
+		Assert.Equal(1, placed_);
+	}
+
+	[Fact]
 	public void AvatorCacheTakesTheEntryAndItsImageFromTheCharacterTable()
 	{
-		serve(data_g);
 		loadTables();
 		var cache = new PoliticAvatorCache();
 		cache.setup(MiniJSON.JsonDecode("{\"baseId\": \"c001\", \"grade\": 2.9, \"voice\": \"v01\"}") as Hashtable);
@@ -111,7 +120,6 @@ public class PoliticTests : Scene
 	[Fact]
 	public void ErrantryRewardMenuShowsTheResponseAsRewardsUntilFinished()
 	{
-		serve(data_g);
 		loadTables();
 		var response = new Hashtable { { "item13_0000001", 1.0 } };
 		PoliticErrantryRewardMenu.setup(4, response);

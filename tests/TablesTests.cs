@@ -10,16 +10,10 @@ public class TablesTests : Scene
 
 	TableResources tables { get { return ServiceLocator<TableResources>.Instance; } }
 
-	void loadBundle(string folder)
-	{
-		serve(folder);
-		loadTables();
-	}
-
 	[Fact]
 	public void LoadReadsTheBundleThenResourcesTablesAndGivesAnEmptyTableWhenNoneHasIt()
 	{
-		loadBundle(data_);
+		loadTables();
 		Assert.Equal(1f, tables.Progress);
 		Assert.Equal("RB_DESC", ((Hashtable)((Hashtable)tables.load("vsBattleRankBonus.json", false)["vsBattleRankBonus"])["rank_1"])["desc"]);
 
@@ -67,7 +61,8 @@ public class TablesTests : Scene
 		Directory.CreateDirectory(bundle);
 		try {
 			File.WriteAllBytes(Path.Combine(bundle, "packed.bytes"), tables.convertJsonToMessagePack("{\"packed\": {\"row\": {\"list\": [1, \"a\", true]}}}"));
-			loadBundle(folder);
+			serve(folder);
+			loadTables();
 			Hashtable table = (Hashtable)tables.load2("packed", false);
 			Assert.Equal(new ArrayList { 1.0, "a", true }, ((Hashtable)((Hashtable)table["packed"])["row"])["list"]);
 		} finally {
@@ -79,7 +74,7 @@ public class TablesTests : Scene
 	public void BoosterPackInfoGivesEachSlotsLookAndEmptyValuesForAMissingSlotOrTable()
 	{
 		var missing = new BoosterPack_InfoTableAccessor();
-		loadBundle(data_);
+		loadTables();
 		var info = new BoosterPack_InfoTableAccessor();
 		Assert.Equal("chara_01", info.getImageChara(1));
 		Assert.Equal(3, info.getImageGrade(1));
@@ -97,7 +92,7 @@ public class TablesTests : Scene
 	[Fact]
 	public void TrophyTablesAnswerThroughTheMessageTableAndTheirOwnKeys()
 	{
-		loadBundle(data_);
+		loadTables();
 		var strategy = new StrategyBattleTrophyTableAccessor();
 		string key = strategy.getKey(7);
 		Assert.Equal("Seven wins", strategy.getName(key));
@@ -117,7 +112,7 @@ public class TablesTests : Scene
 	[Fact]
 	public void RankBonusAndLevelupTablesGiveTheirMessages()
 	{
-		loadBundle(data_);
+		loadTables();
 		var bonus = new VsBattleRankBonusTableAccessor();
 		Assert.Equal("Rank bonus", bonus.getDesc("rank_1"));
 		Assert.Equal("", bonus.getDesc("none"));
@@ -134,7 +129,7 @@ public class TablesTests : Scene
 		Assert.False(unset.isSucess("deal"));
 		Assert.Contains("Error: not call setup()", Host.Logs);
 
-		loadBundle(data_);
+		loadTables();
 		var trade = new WaterBorneTradeTableAccessor();
 		trade.setup("waterborne_trade");
 		string key = trade.searchKey(1);

@@ -67,6 +67,13 @@ public class TreasureTests : Scene
 	}
 
 	[Fact]
+	public void ARewardRowWithoutAnItemIdIsLeftOut()
+	{
+		Hashtable result;
+		Assert.Equal(new[] { "Sword|1|1|images/items/a_01.png" }, request("noitem", out result));
+	}
+
+	[Fact]
 	public void ClosingCallsBackWithTheErrorFlagDestroysThePageAndPlaysSe078()
 	{
 		GameObject page = open("box");
