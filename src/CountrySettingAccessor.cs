@@ -1,5 +1,3 @@
-using System.Collections;
-
 /*
     国設定テーブルアクセッサ
 */
@@ -15,10 +13,6 @@ public class CountrySettingAccessor : TableAccessorCore
 	// The base asset name of the country's background models.
 	public string getBackDrop(string country)
 	{
-		Hashtable data = get(country);
-		if (data == null) {
-			return string.Empty;
-		}
-		return data["backDrop"] as string ?? string.Empty;
+		return getColumn(country, "backDrop");
 	}
 }

@@ -1,5 +1,3 @@
-using System.Collections;
-
 /*
     アイテムテーブルアクセッサ
 */
@@ -15,15 +13,6 @@ public class ItemsTableAccessor : TableAccessorCore
 	public void setup()
 	{
 		reset(tableFilename_g, "items");
-	}
-
-	private string getColumn(string itemId, string column)
-	{
-		Hashtable data = get(itemId);
-		if (data == null) {
-			return string.Empty;
-		}
-		return data[column] as string ?? string.Empty;
 	}
 
 	public string getName(string itemId)

@@ -1,5 +1,3 @@
-using System.Collections;
-
 /*
     政略マップ設定テーブルアクセッサ
 */
@@ -16,10 +14,6 @@ public class Pbsm1SettingTableAccessor : TableAccessorCore
 	// ethnic id.
 	public string getModelFileName(string paraId, string ethnicId)
 	{
-		Hashtable data = get(paraId);
-		if (data == null) {
-			return string.Empty;
-		}
-		return data[ethnicId] as string ?? string.Empty;
+		return getColumn(paraId, ethnicId);
 	}
 }

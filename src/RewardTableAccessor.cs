@@ -47,10 +47,6 @@ public class RewardTableAccessor : TableAccessorCore
 	// The item that countryItemId gives in country, or empty.
 	public string getCountryToItemId(string countryItemId, string country)
 	{
-		Hashtable row = get(countryItemId);
-		if (row == null) {
-			return string.Empty;
-		}
-		return row[country] as string ?? string.Empty;
+		return getColumn(countryItemId, country);
 	}
 }

@@ -27,6 +27,16 @@ public class TableAccessorCore
 		return rows_[key] as Hashtable;
 	}
 
+	// The text in column of the row of key; empty when the row or the column is missing.
+	protected string getColumn(string key, string column)
+	{
+		Hashtable data = get(key);
+		if (data == null) {
+			return string.Empty;
+		}
+		return data[column] as string ?? string.Empty;
+	}
+
 	protected string[] Keys {
 		get {
 			string[] keys = new string[rows_.Count];
