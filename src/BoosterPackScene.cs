@@ -54,9 +54,8 @@ public class BoosterPackScene : MonoBehaviour
                 client.getRemains(
                     delegate(object result)
                     {
-                        // With a null result the collider stays active and character_ stays unset,
-                        // so later calls to EnableButtonAll or setCreditAndCharacterNum would
-                        // dereference a null character_.
+                        // With a null result the collider stays active and character_ stays unset;
+                        // EnableButtonAll and setCreditAndCharacterNum then leave the pack alone.
                         if (result == null) {
                             return;
                         }
@@ -315,8 +314,7 @@ public class BoosterPackScene : MonoBehaviour
     
     
     /// <summary>
-    /// Redraws both counters from UserStatus, then rebuilds the pack object. character_ must
-    /// already exist.
+    /// Redraws both counters from UserStatus, then rebuilds the pack object once it exists.
     /// </summary>
     public void setCreditAndCharacterNum()
     {
@@ -329,7 +327,9 @@ public class BoosterPackScene : MonoBehaviour
         characterText_.Text = string.Format(_mtm.getMessage("BOOSTER_MSG_CHARACTERCOUNT"),
                                                  _us.NowCharacterCount, _us.MaxCharacterCount);
         
-        character_.setUp ();
+        if (character_ != null) {
+            character_.setUp ();
+        }
     }
 
     // コライダーが押されたら、呼び出される。
@@ -410,8 +410,10 @@ public class BoosterPackScene : MonoBehaviour
         creditButton_.controlIsEnabled = flag;
         this.noticeButton_.controlIsEnabled = flag;
         
-        // Throws if the pack object has not been created yet, before the remains reply.
-        character_.EnableButtonAll(flag);
+        // The pack object is not there before the remains reply.
+        if (character_ != null) {
+            character_.EnableButtonAll(flag);
+        }
         
         return;
     }

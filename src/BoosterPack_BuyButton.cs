@@ -315,6 +315,10 @@ public class BoosterPack_BuyButton : MonoBehaviour
                                   remainingDrawingCount, minDrawnSkillCountDefine);
             setRarityTextAlpha(1.0f);
         }
+        else
+        {
+            raritySkillText_.Text = string.Empty;
+        }
     }
 
     /// <summary>

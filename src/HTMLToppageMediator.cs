@@ -44,7 +44,7 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
        }
 	}
  
-	void OnDestory() {
+	void OnDestroy() {
 		click_tenka_click_ = null;
 		click_k_idou_ = null;
 		click_yesno_window_ = null;
@@ -497,11 +497,10 @@ private Hashtable createInAppPurchaseHash() {
 		string OS_str = string.Empty;
 		OS_str = "android";
 		string url_str = "https://www.portal.example/platform/gamelogin_chk";
-		url_str = "http://10.202.3.61/platform/gamelogin_chk";
 		string server_str = "2";
 		server_str = "1";
 		
-		string url = "http://" + ServiceLocator<Configs>.Instance.ServerBase + "/server/oniMobileMyCrad.php?"+
+		string url = "https://" + ServiceLocator<Configs>.Instance.ServerBase + "/server/oniMobileMyCrad.php?"+
 													   "redi=3&"+
 													   "imei="+ GetMobileUID()+"&"+
 													   "server="+server_str+"&"+

@@ -87,10 +87,11 @@ public class BgModelWork
 	}
 
 	/// <summary>
-	/// Safe to call repeatedly; model_ is nulled after destroying.
+	/// Safe to call repeatedly; model_ is nulled after destroying, and a pending load is dropped.
 	/// </summary>
 	public void release()
 	{
+		isLoading_ = false;
 		if (null != model_)
 		{
 			GameObject.Destroy(model_);
@@ -125,9 +126,9 @@ public class PoliticBgModel : MonoBehaviour
 	const int bgMax_	= 2;
 
 	/// <summary>
-	/// Static, so one pending callback is shared by every instance of this component.
+	/// The pending callback of this instance.
 	/// </summary>
-	private static Callback			callback_			= null;
+	private Callback				callback_			= null;
 
 	public PoliticMap				map_				= null;
 	CountrySettingAccessor			countryTable_;
@@ -313,7 +314,10 @@ public class PoliticBgModel : MonoBehaviour
 					delegate( GameObject prefab ) {
 						// Runs once the loader has delivered the prefab; isLoading_ is cleared
 						// only after placement, so Update reports completion only after both
-						// models are in the scene.
+						// models are in the scene. A slot released meanwhile places nothing.
+						if ( !param.isLoading_ ) {
+							return;
+						}
 						param.setup( prefab, transform );
 						param.isLoading_ = false;
 					}
@@ -386,6 +390,9 @@ public class PoliticBgModel : MonoBehaviour
 				ServiceLocator<AsyncAssetLoader>.Instance.load(
 					fileName, param.resourceName_, param.groupName_,
 					delegate( GameObject prefab ) {
+						if ( !param.isLoading_ ) {
+							return;
+						}
 						param.setup( prefab, transform );
 						param.isLoading_ = false;
 					}

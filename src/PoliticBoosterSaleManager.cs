@@ -53,7 +53,8 @@ public class PoliticBoosterSaleManager : MonoBehaviour
 	}
 
 	private void getSalePeriodFromServer() {
-		// Guards against overlapping requests; the flag is cleared only once the response arrives.
+		// Guards against overlapping requests; the flag is cleared once the response arrives or no
+		// request can be sent.
 		if (mHasCalledServer)
 		{
 			return;
@@ -65,6 +66,7 @@ public class PoliticBoosterSaleManager : MonoBehaviour
 			WebApiClient client = (WebApiClient)sender;
 			if (client == null) {
 				Debug.LogWarning("WebApiClient is null is getBoosterPackSalePeriodFromServer, we won't call onGetBoosterPackSalePeriodCompleted");
+				mHasCalledServer = false;
 				return;
 			}
 			client.getBoosterPackRawSalePeriod(onGetSalePeriodCompleted);
@@ -77,7 +79,7 @@ public class PoliticBoosterSaleManager : MonoBehaviour
 
 		// The server sends the times as doubles; they are truncated to whole seconds.
 		Hashtable hashValue = (Hashtable)result;
-		if(hashValue.ContainsKey("openTime") && hashValue.ContainsKey("endTime")) {
+		if(hashValue != null && hashValue.ContainsKey("openTime") && hashValue.ContainsKey("endTime")) {
 			mSaleOpenTime = (long)((double)hashValue["openTime"]);
 			mSaleEndTime = (long)((double)hashValue["endTime"]);
 		}

@@ -131,6 +131,7 @@ public class SdkDJInterface : SdkInterface
 
             Debug.LogError("OnLoginSuccess parse login message error, fields = "
                 + _arrMessage.Length);
+            return;
         }
 
         DlBillingAndroid.Instance.showFloatingButtonForU3d();
@@ -141,6 +142,11 @@ public class SdkDJInterface : SdkInterface
                 Hashtable data = result as Hashtable;
                 string jsonString = MiniJSON.JsonEncode(result);
                 Debug.Log(jsonString);
+                if (data == null || !(data["valid"] is bool && (bool)data["valid"]))
+                {
+                    LoginSuccess = false;
+                    return;
+                }
                 onGotUserInfo(MemberID);
             });
         });

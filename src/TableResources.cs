@@ -118,8 +118,8 @@ public class TableResources : MonoBehaviour
 			binary = convertJsonToMessagePack(assets);
 		} else {
 			TextAsset asset = loadFileFormAssets(name);
-			// A missing asset leaves asset null, and reading its bytes throws.
-			binary = asset.bytes;
+			// A missing asset leaves binary null, which unpacks as null and is reported below.
+			binary = (null == asset) ? null : asset.bytes;
 		}
         MsgPack.JsonTablePacker packer = new MsgPack.JsonTablePacker();
 		result = packer.Unpack(binary);

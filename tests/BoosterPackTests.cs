@@ -144,6 +144,11 @@ public class BoosterPackTests : Scene
 		Assert.Equal("b", called);
 		scene.setEnableCollider(false);
 		Assert.False(scene.colliderObject_.gameObject.active);
+
+		tap("creditButtonLayout/creditButton");
+		Assert.True(scene.worker_.on_);
+		tap("CreditChargeDialog/close");
+		Assert.False(scene.worker_.on_);
 	}
 
 	[Fact]
@@ -317,6 +322,10 @@ public class BoosterPackTests : Scene
 		bool late = true;
 		sale.registerUICallback((inSale, end) => late = inSale);
 		Assert.False(late);
+		serve(AppContext.BaseDirectory + "data/platform");
+		sale.setUp();
+		settle();
+		Assert.Equal(5, heard.Count);
 	}
 
 	[Fact]

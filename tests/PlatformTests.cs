@@ -103,6 +103,12 @@ public class PlatformTests : Scene
 		GameObject.Find("SdkDJInterface").SendMessage("OnLoginSuccess", "m2|u2");
 		Assert.False(dj.LoginSuccess);
 		Assert.Contains(Host.Logs, l => l.StartsWith("Error: OnLoginSuccess parse login message error"));
+		runUntil(() => !ServiceLocator<WebApiClient>.Instance.IsBusy);
+		Assert.Single(server.Requests, r => r.Key == "SdkDJMidcheck");
+		serve(data_g);
+		dj.Login();
+		runUntil(() => !dj.LoginSuccess);
+		Assert.Single(Host.LoadedLevels);
 		dj.Pay();
 		Assert.False(dj.PaySuccess);
 		Assert.Equal("unpaid", dj.PayMessage);

@@ -95,6 +95,23 @@ public class PoliticTests : Scene
 	}
 
 	[Fact]
+	public void EachBackgroundCallsBackAndALoadClearedMeanwhilePlacesNothing()
+	{
+		mapScene();
+		Assert.True(setup(0));
+		models();
+		var other = new GameObject("bg2").AddComponent<PoliticBgModel>();
+		other.map_ = map_;
+		int otherCalls = 0;
+		Assert.True(other.setup(user_, info_, () => otherCalls++));
+		runUntil(() => otherCalls > 0);
+
+		Assert.True(setup(0));
+		Assert.True(setup(0));
+		Assert.Equal("bgCountry1_01_1(Clone) bgCountry1_01_2(Clone)", models());
+	}
+
+	[Fact]
 	public void AnEthnicIdWithoutANearModelLogsTheEmptyNameAndStillCallsBack()
 	{
 		mapScene();

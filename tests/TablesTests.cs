@@ -30,6 +30,8 @@ public class TablesTests : Scene
 
 		Assert.Empty(tables.load("none.json", false));
 		Assert.Contains("Error: error: found not table file:none.json", Host.Logs);
+		Assert.Null(tables.load2("none.json", false));
+		Assert.Contains("Error: error: json perse faild:none.json", Host.Logs);
 	}
 
 	[Fact]

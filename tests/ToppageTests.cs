@@ -161,7 +161,8 @@ public class ToppageTests : Scene
 		send("onBrowserCall", "http://b/,1");
 		send("onIdLink4TW");
 		Assert.Equal("http://b/", Host.OpenedUrls[0]);
-		Assert.StartsWith("http://127.0.0.1/server/oniMobileMyCrad.php?redi=3&", Host.OpenedUrls[1]);
+		Assert.StartsWith("https://127.0.0.1/server/oniMobileMyCrad.php?redi=3&", Host.OpenedUrls[1]);
+		Assert.Contains("&url=https://www.portal.example/platform/gamelogin_chk&", Host.OpenedUrls[1]);
 		send("onCloseApp2", "");
 		send("OnDlg1Btn1", "");
 		Assert.Equal(2, Host.QuitCount);
