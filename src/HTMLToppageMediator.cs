@@ -79,7 +79,7 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
     }
 
 	public void start(string flag) {
-		AppWrapper.ExternalCall("startToppage", new System.Object[]{flag});
+		Application.ExternalCall("startToppage", new System.Object[]{flag});
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
 
         Hashtable hash = result as Hashtable;
         string str_result = MiniJSON.JsonEncode(hash);
-		AppWrapper.ExternalCall("reseiveMessage", new System.Object[]{str_result});
+		Application.ExternalCall("reseiveMessage", new System.Object[]{str_result});
     }
 
     /// <summary>

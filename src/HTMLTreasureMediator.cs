@@ -74,7 +74,7 @@ public class HTMLTreasureMediator : HTMLTreasureMediatorBase
 	}
 
     public void start(string flag) {
-        AppWrapper.ExternalCall("startTreasure", new System.Object[] { "treasure" });
+        Application.ExternalCall("startTreasure", new System.Object[] { "treasure" });
     }
 
     /// <summary>
@@ -185,7 +185,7 @@ public class HTMLTreasureMediator : HTMLTreasureMediatorBase
 
         string outMessage = MiniJSON.JsonEncode (result);
         Debug.Log (outMessage);
-        AppWrapper.ExternalCall("reseiveMessage", new System.Object[] { outMessage });
+        Application.ExternalCall("reseiveMessage", new System.Object[] { outMessage });
     }
 
     protected static void getDate(string UTC8601, ref Hashtable hash) {

@@ -48,7 +48,7 @@ public class TableLoad : MonoBehaviour
     *************/
     private void externalCall (string functionName, string argv)
     {
-        AppWrapper.ExternalCall(functionName, new object[] {argv});
+        Application.ExternalCall(functionName, new object[] {argv});
     }
 
 	/* 
