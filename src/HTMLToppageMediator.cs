@@ -106,47 +106,47 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
         _this.currentType = dataType;
         Hashtable result = new Hashtable();
 
-        Hashtable inAppPurchaseHash;
+        Hashtable dataHash;
         switch(dataType) {
             // Login2 falls through to Login, so both send the same login data.
             case (int)HTMLToppage.Type.Login2:
                 
             case (int)HTMLToppage.Type.Login:
-                inAppPurchaseHash = createLoginHash();
+                dataHash = createLoginHash();
                 break;
             case (int)HTMLToppage.Type.InAppPurchase:
-                inAppPurchaseHash = createInAppPurchaseHash();
+                dataHash = createInAppPurchaseHash();
                 break;
             case (int)HTMLToppage.Type.Info:
             case (int)HTMLToppage.Type.TermsOfUse:
             case (int)HTMLToppage.Type.InnerInfo:
-                inAppPurchaseHash = createInfoHash();
+                dataHash = createInfoHash();
                 break;
             default:
-                inAppPurchaseHash = new Hashtable() ;
+                dataHash = new Hashtable() ;
                 break;
         }
 	Debug.Log("AndroidPlatformManager.Instance.LoginId" + AndroidPlatformManager.Instance.LoginId);
         // Hashtable.Add throws on a duplicate key. The per-type builders must not set any of the
         // keys added below.
-        inAppPurchaseHash.Add("imei", AndroidPlatformManager.Instance.LoginId);
-        inAppPurchaseHash.Add("loginurlmobile", Configs.pubLoginMobileUrl);
-        inAppPurchaseHash.Add("loginurl", Configs.pubLoginUrl);
-        inAppPurchaseHash.Add("loginip",Configs.pubWebServerHost_g);
-        inAppPurchaseHash.Add("os", "android");
-        inAppPurchaseHash.Add("server", "1");
-        inAppPurchaseHash.Add("ip", GetMacAddress());
-        inAppPurchaseHash.Add("os_version", SystemInfo.operatingSystem);
-        inAppPurchaseHash.Add("device_name", SystemInfo.deviceModel);
+        dataHash.Add("imei", AndroidPlatformManager.Instance.LoginId);
+        dataHash.Add("loginurlmobile", Configs.pubLoginMobileUrl);
+        dataHash.Add("loginurl", Configs.pubLoginUrl);
+        dataHash.Add("loginip",Configs.pubWebServerHost_g);
+        dataHash.Add("os", "android");
+        dataHash.Add("server", "1");
+        dataHash.Add("ip", GetIpAddress());
+        dataHash.Add("os_version", SystemInfo.operatingSystem);
+        dataHash.Add("device_name", SystemInfo.deviceModel);
         var _clockTimer = ServiceLocator<ClockTimer>.Instance;
         // log_time is the clock's seconds since the Unix epoch, shifted by 8 hours. For example,
         // Sec = 0 gives 19700101080000.
-        var _jpn_t = new System.DateTime(1970,1,1,0,0,0,0);
-        _jpn_t = _jpn_t.AddHours(8);
-        var _logtime = _jpn_t.AddSeconds(_clockTimer.Sec);
+        var _utc8_epoch = new System.DateTime(1970,1,1,0,0,0,0);
+        _utc8_epoch = _utc8_epoch.AddHours(8);
+        var _logtime = _utc8_epoch.AddSeconds(_clockTimer.Sec);
         string _log_times = _logtime.ToString("yyyyMMddHHmmss");
-        inAppPurchaseHash.Add("log_time", _log_times);
-        result["data"] = inAppPurchaseHash;
+        dataHash.Add("log_time", _log_times);
+        result["data"] = dataHash;
         result["func"] = func;
         result["type"] = dataType;
         // This sends the saved master-data timestamp, not timeStamp_. It changes only after
@@ -178,18 +178,18 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
 	/// Returns the text of the first address for the host name, or empty if there is none. The loop
 	/// always stops after the first entry.
 	/// </summary>
-	private string GetMacAddress() 
+	private string GetIpAddress() 
 	{
-		string macAddress = string.Empty;
+		string ipAddress = string.Empty;
 		var ip_ = System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName());
 		foreach(System.Net.IPAddress ip in ip_) {
 			var ip_address = ip.ToString();
 			if (ip_address.ToString() != string.Empty) {
-				macAddress = ip_address;
+				ipAddress = ip_address;
 			}
 			break;
 		}
-		return macAddress;
+		return ipAddress;
 	}
 
 	private string GetMobileUID()

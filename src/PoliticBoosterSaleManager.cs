@@ -102,8 +102,8 @@ public class PoliticBoosterSaleManager : MonoBehaviour
 		if(mSaleOpenTime > 0 && mSaleEndTime > 0)
 		{		
 			long nowTime = ServiceLocator<ClockTimer>.Instance.Sec;
-			long nextSalePeriodUnikOpenTime = mSaleOpenTime - nowTime;
-			long nextSalePeriodUnikEndTime = mSaleEndTime - nowTime;
+			long secondsUntilOpen = mSaleOpenTime - nowTime;
+			long secondsUntilEnd = mSaleEndTime - nowTime;
 
 			// Start is inclusive and end exclusive. Times of zero or below mean no sale, so the UI
 			// is told there is none.
@@ -111,7 +111,7 @@ public class PoliticBoosterSaleManager : MonoBehaviour
 			{
 				// セール中のコールバックをセット
 				mIsSalePeriod = true;
-				StartCoroutine(countDownToCheckServerSale(nextSalePeriodUnikEndTime));
+				StartCoroutine(countDownToCheckServerSale(secondsUntilEnd));
 			}
 			else if(mSaleOpenTime > nowTime)
 			{
@@ -119,7 +119,7 @@ public class PoliticBoosterSaleManager : MonoBehaviour
 				cleanSaleInfo();
 				// Before the sale opens, the state is cleared and the server is queried again once
 				// the wait until opening has passed.
-				StartCoroutine(countDownToCheckServerSale(nextSalePeriodUnikOpenTime));
+				StartCoroutine(countDownToCheckServerSale(secondsUntilOpen));
 			}
 			else if(mSaleEndTime < nowTime)
 			{

@@ -41,9 +41,9 @@ internal class PoliticErrantryRewardMenu
 		this.toInboxHash_ = (System.Collections.Hashtable)null;
 	}
 
-	public UnityEngine.GameObject createRewardMenu(string msg0)
+	public UnityEngine.GameObject createRewardMenu(string messageId)
 	{
-		string message = Singleton<PoliticMessageTableAccessor>.Instance.getMessage(msg0);
+		string message = Singleton<PoliticMessageTableAccessor>.Instance.getMessage(messageId);
 		RewardMenu.Callback callback = new RewardMenu.Callback(() => 
 		{
 			});

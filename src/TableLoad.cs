@@ -63,9 +63,9 @@ public class TableLoad : MonoBehaviour
         AppBootup.init(); // アプリブート初期化
 
         //ゲーム起動時に時刻同期
-        System.DateTime unixEpoch = System.DateTime.Now.ToUniversalTime();
+        System.DateTime nowUtc = System.DateTime.Now.ToUniversalTime();
         // Seconds since 1970 UTC, used to seed the game clock.
-        System.TimeSpan unixDelta = unixEpoch - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+        System.TimeSpan unixDelta = nowUtc - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
         ServiceLocator<ClockTimer>.Instance.setTime((long)unixDelta.TotalSeconds);
 
         //キャッシュの保存領域を設定
