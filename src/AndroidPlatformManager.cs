@@ -139,11 +139,7 @@ public class AndroidPlatformManager : MonoBehaviour {
 
 	string GetMobileUID()
 	{
-		string uuid = string.Empty;
-		
-		uuid = SystemInfo.deviceUniqueIdentifier;
-		
-		return uuid;
+		return SystemInfo.deviceUniqueIdentifier;
 	}
 	
 	string GetMobileIMEI()
@@ -163,8 +159,6 @@ public class AndroidPlatformManager : MonoBehaviour {
 	
 	 string GetWiFiAddress()
     {
-        string MacID = string.Empty;
-
         if (mWiFiManager == null)
         {
             using (AndroidJavaObject curActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity"))
@@ -174,9 +168,7 @@ public class AndroidPlatformManager : MonoBehaviour {
             }
         }
         AndroidJavaObject wifiInfo = mWiFiManager.Call<AndroidJavaObject>("getConnectionInfo");//地址
-        MacID = wifiInfo.Call<string>("getMacAddress");//地址
-
-        return MacID;
+        return wifiInfo.Call<string>("getMacAddress");//地址
     }
 
     private SdkInterface m_sdkInterface = null;

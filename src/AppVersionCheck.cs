@@ -169,10 +169,8 @@ public class AppVersionCheck : MonoBehaviour
 		if (asset == null) {
 			return null;
 		} else {
-			string text = asset.text;
-			asset = null;
 			// Anything that does not decode to a JSON object yields null.
-			return MiniJSON.JsonDecode(text) as Hashtable;
+			return MiniJSON.JsonDecode(asset.text) as Hashtable;
 		}
 	}
 }

@@ -402,8 +402,7 @@ public class BoosterPackScene : MonoBehaviour
     // ボタンにフラグを渡す
     public void EnableButtonAll(bool flag)
     {
-        var inverseFlag = !flag;
-        worker_.on_ = inverseFlag;
+        worker_.on_ = !flag;
         
         backButton_.controlIsEnabled = flag;
         deckButton_.controlIsEnabled = flag;

@@ -102,8 +102,7 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
         string[] strSp = str.Split(',');
         string func = strSp[0];
         dataType = int.Parse(strSp[1]);
-        HTMLToppageMediator	_this = this;
-        _this.currentType = dataType;
+        currentType = dataType;
         Hashtable result = new Hashtable();
 
         Hashtable dataHash;
@@ -184,7 +183,7 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
 		var ip_ = System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName());
 		foreach(System.Net.IPAddress ip in ip_) {
 			var ip_address = ip.ToString();
-			if (ip_address.ToString() != string.Empty) {
+			if (ip_address != string.Empty) {
 				ipAddress = ip_address;
 			}
 			break;
@@ -194,16 +193,12 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
 
 	private string GetMobileUID()
 	{
-		string GetMobileUID = string.Empty;
-		GetMobileUID = SystemInfo.deviceUniqueIdentifier;
-		
-		return GetMobileUID;
+		return SystemInfo.deviceUniqueIdentifier;
 	}
 
 	private string GetMobileIMEI()
 	{
-		AndroidJavaObject objtelephoneManager;
-		objtelephoneManager = new AndroidJavaObject("android.telephony.TelephonyManager");
+		AndroidJavaObject objtelephoneManager = new AndroidJavaObject("android.telephony.TelephonyManager");
 		string DeviceID = objtelephoneManager.Call<string>("getDeviceId");
 		if (DeviceID == null) {
 			return string.Empty;
@@ -214,7 +209,6 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
 	
 	private string GetWiFiAddress()
 	{
-		string GetWiFiAddress = string.Empty;
 		// The WiFi service object is fetched once and reused on later calls.
 		if (mWiFiManager == null) {
 			using(AndroidJavaObject _Activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity"))
@@ -222,9 +216,7 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
 				mWiFiManager = _Activity.Call<AndroidJavaObject>("getSystemService", "wifi");
 			}
 		}
-		GetWiFiAddress= mWiFiManager.Call<AndroidJavaObject>("getConnectionInfo").Call<string>("getMacAddress");
-		
-		return GetWiFiAddress;
+		return mWiFiManager.Call<AndroidJavaObject>("getConnectionInfo").Call<string>("getMacAddress");
 	}
 
     private Hashtable createTopHash() {
@@ -241,7 +233,6 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
     }
 
     private Hashtable createLoginHash() {
-        Configs c = ServiceLocator<Configs>.Instance;
         Hashtable hash = new Hashtable();
 		return hash;
     }
@@ -250,7 +241,6 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
     }
 
 	private void addIdLinkStatusHash(Hashtable hash){
-		Configs c = ServiceLocator<Configs>.Instance;
 		// Without guest data both flags are false. With guest data, isIdLink is true only when the
 		// status is Linked.
 		if(!IdLink._guestData){
@@ -258,7 +248,7 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
 			hash["isIdLink"] = false;
 		}else{
 			hash["isGuestData"] = true;
-			hash["isIdLink"]= (IdLink._status == (int)IdLink.Status.Linked)? true : false;
+			hash["isIdLink"]= IdLink._status == (int)IdLink.Status.Linked;
 		}
 	}
 
@@ -494,11 +484,9 @@ private Hashtable createInAppPurchaseHash() {
 
 	public void onIdLink4TW() 
 	{
-		string OS_str = string.Empty;
-		OS_str = "android";
+		string OS_str = "android";
 		string url_str = "https://www.portal.example/platform/gamelogin_chk";
-		string server_str = "2";
-		server_str = "1";
+		string server_str = "1";
 		
 		string url = "https://" + ServiceLocator<Configs>.Instance.ServerBase + "/server/oniMobileMyCrad.php?"+
 													   "redi=3&"+
@@ -548,8 +536,6 @@ private Hashtable createInAppPurchaseHash() {
 
     // ゲームスタートボタン
     public void onLoginGuest(string str) {
-        string[] strSp = str.Split(',');
-
         // Logs out before playing the click sound and jumping to the info page.
         LoginGamePortal.Logout();
 
@@ -563,7 +549,7 @@ private Hashtable createInAppPurchaseHash() {
          ServiceLocator<SoundPlayer>.Instance.sePlay(LoginGamePortal.instance.clickOk_ );
         // The second comma field is the target URL.
         string[] strSp = str.Split(',');
-        jumpHTML(strSp[1].ToString());
+        jumpHTML(strSp[1]);
     }
 
     // 新規登録ボタンを押し、「新規登録(言語選択）」から「新規登録」へ遷移するボタン
@@ -597,7 +583,7 @@ private Hashtable createInAppPurchaseHash() {
     public void onTimeStamp(string str) {
         string[] strSp = str.Split(',');
         // Kept in memory only. updateTimeStamp saves it for later requests.
-        timeStamp_ = strSp[1].ToString();
+        timeStamp_ = strSp[1];
     }
     // タイムスタンプ更新
     public void updateTimeStamp() {

@@ -164,7 +164,7 @@ public class HTMLTreasureMediator : HTMLTreasureMediatorBase
             // prob is the total weight divided by this weight, truncated, meaning 1 in prob. For
             // example, weights 10, 30 and 60 give count 100 and prob 10, 3 and 1. Zero weights
             // were filtered out, so there is no division by zero.
-            var prob = (int)((float)count / (float)param.ratioMin);
+            var prob = (int)((float)count / param.ratioMin);
             var image = itemsTA.getWebIconPath(param.itemId, "_01");
             var explain = itemsTA.getDesc(param.itemId);
 			explain = JSONSafeStrConv.conv(explain);

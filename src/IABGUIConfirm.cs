@@ -153,9 +153,9 @@ public class IABGUIConfirm : MonoBehaviour
 
 			// For an update the three per-network time groups are hidden, since the times are
 			// already in the message.
-			Compatibility.setActive(s3GTime_.gameObject, false);
-			Compatibility.setActive(sLTETime_.gameObject, false);
-			Compatibility.setActive(sWiFiTime_.gameObject, false);
+			Compatibility.setActive(s3GTime_, false);
+			Compatibility.setActive(sLTETime_, false);
+			Compatibility.setActive(sWiFiTime_, false);
 		}
 
 	}

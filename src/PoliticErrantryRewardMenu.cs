@@ -10,14 +10,14 @@ internal class PoliticErrantryRewardMenu
 	/// </summary>
 	public static void setup(int mapId, System.Collections.Hashtable response)
 	{
-		PoliticErrantryRewardMenu.mapId_ = mapId;
-		PoliticErrantryRewardMenu.response_ = response;
+		mapId_ = mapId;
+		response_ = response;
 	}
 
 	public static void finish()
 	{
-		PoliticErrantryRewardMenu.mapId_ = 0;
-		PoliticErrantryRewardMenu.response_ = (System.Collections.Hashtable)null;
+		mapId_ = 0;
+		response_ = null;
 	}
 
 	/// <summary>
@@ -26,19 +26,19 @@ internal class PoliticErrantryRewardMenu
 	/// </summary>
 	public void calcReward()
 	{
-		if (PoliticErrantryRewardMenu.response_ == null)
+		if (response_ == null)
 		{
 			return;
 		}
 
-		this.rewardHash_ = PoliticErrantryRewardMenu.response_;
+		this.rewardHash_ = response_;
 		if (this.rewardHash_ == null)
 		{
 			this.rewardHash_ = new System.Collections.Hashtable();
 		}
 
 		// Null means no rewards go to the inbox.
-		this.toInboxHash_ = (System.Collections.Hashtable)null;
+		this.toInboxHash_ = null;
 	}
 
 	public UnityEngine.GameObject createRewardMenu(string messageId)

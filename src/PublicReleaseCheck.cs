@@ -68,8 +68,7 @@ public class PublicReleaseCheck : MonoBehaviour
     /// </summary>
     private bool IsPublicOff()
     {
-        bool result = false;
-        return result;
+        return false;
     }
 
 	private IEnumerator loadData(string filename)
@@ -163,9 +162,7 @@ public class PublicReleaseCheck : MonoBehaviour
 		if (asset == null) {
 			return null;
 		} else {
-			string text = asset.text;
-			asset = null;
-			return MiniJSON.JsonDecode(text) as Hashtable;
+			return MiniJSON.JsonDecode(asset.text) as Hashtable;
 		}
 	}
 }

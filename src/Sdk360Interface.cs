@@ -152,7 +152,6 @@ public class Sdk360Interface : SdkInterface
         ServiceLocator<RpcQueue>.Instance.reliable((sender) => {
             WebApiClient webApi = sender as WebApiClient;
             webApi.Sdk360UserAuthorize(authorizationCode, (result) => {
-                Hashtable data = result as Hashtable;
                 string jsonString = MiniJSON.JsonEncode(result);
                 Debug.Log("Sdk360Interface: token info received");
                 SetTokenInfoAndUserInfo(jsonString);

@@ -229,7 +229,6 @@ public class TableLoad : MonoBehaviour
 
 	private void setupTable()
 	{
-		TableResources tableResources = ServiceLocator<TableResources>.Instance;
 		//バージョン情報は最初にもらう
 		ServiceLocator<TableResources>.Instance.startLoadTable();
 		mode_ = Mode.TableLoad;

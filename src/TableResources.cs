@@ -123,7 +123,6 @@ public class TableResources : MonoBehaviour
 		}
         MsgPack.JsonTablePacker packer = new MsgPack.JsonTablePacker();
 		result = packer.Unpack(binary);
-		packer = null;
 
 		if (result == null) {
 			Debug.LogError("error: json perse faild:" + name);
@@ -207,9 +206,6 @@ public class TableResources : MonoBehaviour
 			return null;
 		}
 
-		string text = asset.text;
-		asset = null;
-
-		return MiniJSON.JsonDecode(text) as Hashtable;
+		return MiniJSON.JsonDecode(asset.text) as Hashtable;
 	}
 }

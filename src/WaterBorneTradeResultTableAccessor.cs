@@ -64,6 +64,6 @@ public class WaterBorneTradeResultTableAccessor : TableAccessorCore
         }
 
         // Only the exact string "success" counts; any other status is a failure.
-        return ((string)data["status"] == "success") ? true : false;
+        return (string)data["status"] == "success";
     }
 }
