@@ -69,8 +69,8 @@ public class HTMLToppage {
         if (mediator != null) {
             return (mediator.currentType);
         }
-        // Returns -1 when no page is open, the same value as Type.None.
-        return (-1);
+        // No page is open.
+        return (int)Type.None;
     }
     public static void ResetExecuting() {
         if (mediator != null) {

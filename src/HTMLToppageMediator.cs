@@ -12,8 +12,8 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
     private bool isNextBootDisable;
     private bool bError;
     private int pageCount;
-    public int currentType = -1;
-    private int dataType = -1;
+    public int currentType = (int)HTMLToppage.Type.None;
+    private int dataType = (int)HTMLToppage.Type.None;
     private string timeStamp_ = "000000000000";
 
     public AudioClip click_tenka_click_;

@@ -250,7 +250,7 @@ public class PoliticBgModel : MonoBehaviour
 	private bool setup(string country, Callback callback)
 	{
 		int[] table = {
-			0, 1,
+			nearID_, farID_,
 		};
 
 		Vector3[] offsetTable = {
@@ -362,14 +362,14 @@ public class PoliticBgModel : MonoBehaviour
 			// パラメータＩＤの取得
 			string paraId = itemsTable.getParameterId( nearBgItem );
 			string AssetName = pbsm1SettingTable.getModelFileName( paraId, ethnicId );
-			modelWork_[ 0 ] = new BgModelWork( AssetName, AssetName, offsetTable[ 0 ] );
+			modelWork_[ nearID_ ] = new BgModelWork( AssetName, AssetName, offsetTable[ nearID_ ] );
 
 			// パラメータＩＤの取得
 			paraId = itemsTable.getParameterId( farBgItem );
 			// The far model is loaded by its parameter id directly, unlike the near one, which is
 			// resolved per ethnic id.
 			AssetName = paraId;
-			modelWork_[ 1 ] = new BgModelWork( AssetName, AssetName, offsetTable[ 1 ] );
+			modelWork_[ farID_ ] = new BgModelWork( AssetName, AssetName, offsetTable[ farID_ ] );
 		}
 
 		// ロードする

@@ -86,12 +86,12 @@ public class PoliticBoosterButton : MonoBehaviour
 	
 	/// <summary>
 	/// Alpha cycle in 60 fps frames: 1 up to frame 36, falling to 0 by 48, rising back to 1 by 60,
-	/// then restarting; this assumes eraseTime_ is 12, matching the 1/12 step.
+	/// then restarting.
 	/// </summary>
 	private float calcBringRate()
 	{
 		float work = 1.0f;
-		float one = 1.0f / 12.0f;
+		float one = 1.0f / eraseTime_;
 		if(bringTimer_ > displayTime_ + eraseTime_) {
 			work = one * (bringTimer_ - (displayTime_ + eraseTime_));
 		}else if(bringTimer_ > displayTime_){

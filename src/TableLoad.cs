@@ -168,7 +168,7 @@ public class TableLoad : MonoBehaviour
 		//最後は最大値で止めます
 		if (mode_ != Mode.TableLoadEnd) {
 			// Divides by the last limit, so for example 5 of 10 shows 50 %.
-			progressBar_.Value = fBarValue_ / PercentLimit[6];
+			progressBar_.Value = fBarValue_ / PercentLimit[(int)Mode.TableLoadEnd];
 		} else {
 			progressBar_.Value = 1.0f;
 		}
