@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// デッキ: 背景 (the type of Deck2StockBack.deckBack_g, which the code leaves unnamed)
+// デッキ: 背景
 public class Deck2Back : MonoBehaviour
 {
 	public Deck2StockSelect deckStockSelect_g;
