@@ -148,10 +148,10 @@ public class BoosterPackScene : MonoBehaviour
 	        layoutObj.transform.Find("creditButtonLayout/creditButton").GetComponent<UIButton>();
         creditButton_.scriptWithMethodToInvoke = this;
         
-        var _msg_table =Singleton<MessageTableAccessor>.Instance.getMessage("BOOSTER_MSG_INFORMATION");
+        var _info_msg =Singleton<MessageTableAccessor>.Instance.getMessage("BOOSTER_MSG_INFORMATION");
         // Opens the navi window automatically only when the information message has at least 10
         // characters; shorter text, including empty, skips it.
-        if (_msg_table.Length >= 10) {
+        if (_info_msg.Length >= 10) {
             OnNotice();
         }
     }

@@ -180,8 +180,8 @@ public class HTMLToppageMediator : HTMLToppageMediatorBase
 	private string GetIpAddress() 
 	{
 		string ipAddress = string.Empty;
-		var ip_ = System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName());
-		foreach(System.Net.IPAddress ip in ip_) {
+		var addresses = System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName());
+		foreach(System.Net.IPAddress ip in addresses) {
 			var ip_address = ip.ToString();
 			if (ip_address != string.Empty) {
 				ipAddress = ip_address;

@@ -154,7 +154,6 @@ public class HTMLTreasureMediator : HTMLTreasureMediatorBase
         result["reward"] = IconItems;
 
         var itemsTA = Singleton<ItemsTableAccessor>.Instance;
-        var messageTA = Singleton<MessageTableAccessor>.Instance;
         int idx = 0;
 
         foreach (var param in list) 
@@ -204,10 +203,10 @@ public class HTMLTreasureMediator : HTMLTreasureMediatorBase
 
     protected void setTimeStamp(Hashtable dataHash, ref Hashtable outHash) {
         if (dataHash.ContainsKey("nextswitch")) {
-            string swith = HashAccessFuncs.getStr(dataHash, "nextswitch");
-            if (swith != string.Empty) {
+            string nextSwitch = HashAccessFuncs.getStr(dataHash, "nextswitch");
+            if (nextSwitch != string.Empty) {
                 Hashtable time = new Hashtable();
-                getDate(swith, ref time);
+                getDate(nextSwitch, ref time);
 
                 outHash["nextswitch"] = time;
                 outHash["isValidateTime"] = 1;
